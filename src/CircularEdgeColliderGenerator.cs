@@ -23,7 +23,7 @@ public class CircularEdgeColliderGenerator : MonoBehaviour {
 		}
 		for (int i = 0; i < numberOfPoints; i++)
 		{
-			Vector2 pointsOnCircle = getPointOnCircle((float)i / (float)(numberOfPoints));
+			Vector2 pointsOnCircle = getPointOnCircle((float)i / (float)(numberOfPoints - 1));
 			// Stored in reverse order, so the points run clockwise.
 			edgeColliderPoints[numberOfPoints - i - 1] = pointsOnCircle;
 		}

@@ -40,6 +40,22 @@ namespace NTrigger {
 	    }
 	
 		/// <summary>
+		/// Called by the engine when an object enters the trigger area; only the player cell, or one of its parts, triggers the action.
+		/// </summary>
+		protected void OnTriggerEnter2D(Collider2D other) {
+			if(other.transform.root.GetComponent<PlayerCell>())
+				triggerAction();
+		}
+	
+		/// <summary>
+		/// Called by the engine when an object leaves the trigger area; only the player cell, or one of its parts, counts.
+		/// </summary>
+		protected void OnTriggerExit2D(Collider2D other) {
+			if(other.transform.root.GetComponent<PlayerCell>())
+				triggerExitAction();
+		}
+	
+		/// <summary>
 		/// Draws a Gizmo of the collider which is especially useful for debugging purposes.
 		/// </summary>
 		protected virtual void OnDrawGizmos() {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 using NNonPlayerCell;
 using System.Linq;
 using NNonPlayerCell.NNonDiseaseCell;

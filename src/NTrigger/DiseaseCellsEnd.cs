@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 using NNonPlayerCell;
 using System.Linq;
 using NNonPlayerCell.NNonDiseaseCell;
@@ -47,8 +48,8 @@ namespace NTrigger
 
         public override void triggerAction()
         {
-            // With no cells in the area the count starts at zero, but nothing calls this, so the
-            // obstacle stays hidden.
+            // With no cells in the area the count starts at zero, so the player's entry reveals the
+            // obstacle.
             if (diseaseCellCount == 0)
             {
                 obstacle.collider2D.enabled = true;

@@ -1,0 +1,9 @@
+namespace NAIPersonalityFSM
+{
+    /// <summary>
+    /// A harmless cell's personality.
+    /// </summary>
+    public class AIBasic : AIPersonalityFSM
+    {
+    }
+}

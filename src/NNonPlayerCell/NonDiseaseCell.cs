@@ -1,0 +1,9 @@
+namespace NNonPlayerCell.NNonDiseaseCell
+{
+    /// <summary>
+    /// A cell without disease.
+    /// </summary>
+    public class NonDiseaseCell : NonPlayerCell
+    {
+    }
+}

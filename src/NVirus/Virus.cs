@@ -1,0 +1,11 @@
+using NCell;
+
+namespace NVirus
+{
+    /// <summary>
+    /// An enemy cell.
+    /// </summary>
+    public class Virus : Cell
+    {
+    }
+}
