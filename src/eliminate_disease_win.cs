@@ -136,9 +136,9 @@ public class eliminate_disease_win:trigger_win
 				// Click area of the completion marker, sized from the bar's rendered width.
 				completeBit.AddComponent<CircleCollider2D>().radius = bar.renderer.bounds.size.x * 1.5f;
 				completeBit.AddComponent<ProgClick>();
-				SpriteRenderer temp = completeBit.AddComponent<SpriteRenderer>();
-				temp.sprite = Resources.Load<Sprite>("Sprites/progresscomplete");
-				temp.color = Color.green;
+				SpriteRenderer completeSprite = completeBit.AddComponent<SpriteRenderer>();
+				completeSprite.sprite = Resources.Load<Sprite>("Sprites/progresscomplete");
+				completeSprite.color = Color.green;
 			}
 		}
     }

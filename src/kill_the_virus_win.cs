@@ -25,7 +25,7 @@ public class kill_the_virus_win : trigger_win {
         CheckVictoryCondition(false);
     }
 
-    public override void CheckVictoryCondition(bool isDisease)
+    public override void CheckVictoryCondition(bool isWall)
     {
         enemyCount = GameObject.FindObjectsOfType<Virus>().Count();
         // nextLevel runs on each step while the count stays zero.

@@ -20,7 +20,7 @@ public abstract class trigger_win : MonoBehaviour {
     protected int diseases;
     protected int enemyCount;
     public bool winner;
-    public Cell.triggerdeli temp;
+    public Cell.triggerdeli enemyDestroyed;
     [SerializeField]
     private GameObject menu;
     [SerializeField]
@@ -33,23 +33,23 @@ public abstract class trigger_win : MonoBehaviour {
         // A second frame is waited for as well.
         yield return new WaitForEndOfFrame(); // this is to slightly delay the read, to allow for any other reads to happen first.
         yield return new WaitForEndOfFrame();
-        temp = () =>
+        enemyDestroyed = () =>
         {
             enemyCount--;
             CheckVictoryCondition(false);
         };
 
-        DiseaseWall.dummydeli dothis = () =>
+        DiseaseWall.destroydeli wallDestroyed = () =>
         {
             diseaseCount--;
             CheckVictoryCondition(true);
         };
         // Static handler: assigning it replaces any other subscriber to wall destruction.
-        DiseaseWall.onDestroy = dothis;
+        DiseaseWall.onDestroy = wallDestroyed;
 
         foreach (Cell npCell in UnityEngine.Object.FindObjectsOfType<Cell>().Where(cell => (cell.GetComponent<AIPersonalityFSM>() != null && cell.GetComponent<AIBasic>() == null) || cell.GetComponent<Virus>() != null))
         {
-            npCell.onDestroy = temp;
+            npCell.onDestroy = enemyDestroyed;
         }
 
         WallSegment[] segments = UnityEngine.Object.FindObjectsOfType<WallSegment>();

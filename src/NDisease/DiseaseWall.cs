@@ -20,12 +20,12 @@ namespace NDisease
         [SerializeField]
         static GameObject shine_particle;
 
-        public delegate void dummydeli();
+        public delegate void destroydeli();
 		/// <summary>
 		/// Static and shared by every instance; the empty default keeps OnDestroy from hitting
 		/// null.
 		/// </summary>
-		public static dummydeli onDestroy = () => {};
+		public static destroydeli onDestroy = () => {};
 
         // Use this for initialization
         void Start()
@@ -51,8 +51,8 @@ namespace NDisease
                             place.gameObject.GetComponent<PlayerCell>().addCure(gameObject.GetComponent<DiseaseWall>().cureVal);
 							foreach (Transform sub in transform) {
 								if (sub.name == "DiseaseEmitter") {
-									GameObject tempobj = Instantiate(shine_particle) as GameObject;
-									tempobj.transform.position = sub.gameObject.transform.position;
+									GameObject shine = Instantiate(shine_particle) as GameObject;
+									shine.transform.position = sub.gameObject.transform.position;
 									Destroy(sub.gameObject);
 								}
 							}
@@ -89,7 +89,7 @@ namespace NDisease
             }
         }
 
-        public void setDestroy(dummydeli function)
+        public void setDestroy(destroydeli function)
         {
             onDestroy = function;
         }

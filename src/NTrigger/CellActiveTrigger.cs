@@ -18,7 +18,7 @@ namespace NTrigger {
         [SerializeField]
         private float cooldown = 5.0f;
         private float cooldownCur;
-        private int i;
+        private int updateCount;
 
         protected override void Start()
         {
@@ -33,7 +33,7 @@ namespace NTrigger {
 
         protected override void Update()
         {
-            i++;
+            updateCount++;
             if(cooldownCur > 0) {
            		cooldownCur -= Time.deltaTime;
 

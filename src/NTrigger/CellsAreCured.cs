@@ -37,7 +37,7 @@ namespace NTrigger
             }
 
             // One shared callback; each cure lowers the count and rechecks it.
-            Cell.triggerdeli temp = () =>
+            Cell.triggerdeli cellCured = () =>
             {
                 diseaseCellCount--;
                 triggerAction();
@@ -45,7 +45,7 @@ namespace NTrigger
 
             // Overwrites any onCure handler these cells already had.
             foreach (NonPlayerCell npCell in diseaseCells)
-                npCell.onCure = temp;
+                npCell.onCure = cellCured;
             Debug.Log(diseaseCellCount);
         }
 

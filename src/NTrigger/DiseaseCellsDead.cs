@@ -26,7 +26,7 @@ namespace NTrigger
             diseaseCellCount = diseaseCells.Count();
             Debug.Log(diseaseCellCount);
 
-            Cell.triggerdeli temp = () =>
+            Cell.triggerdeli cellDestroyed = () =>
             {
                 diseaseCellCount--;
                 triggerAction();
@@ -34,7 +34,7 @@ namespace NTrigger
             
             // Replaces each cell's existing onDestroy handler.
             foreach (Cell npCell in diseaseCells)
-                npCell.onDestroy = temp;
+                npCell.onDestroy = cellDestroyed;
             
         }
 

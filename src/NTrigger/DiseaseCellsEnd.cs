@@ -27,7 +27,7 @@ namespace NTrigger
             diseaseCells = Object.FindObjectsOfType<NonPlayerCell>().Where(npCell => collider2D.OverlapPoint(npCell.transform.position));
             diseaseCellCount = diseaseCells.Count();
 
-            Cell.triggerdeli temp = () =>
+            Cell.triggerdeli cellDestroyed = () =>
             {
                 diseaseCellCount--;
                 triggerAction();
@@ -35,7 +35,7 @@ namespace NTrigger
 
             foreach (NonPlayerCell npCell in diseaseCells)
             {
-                npCell.onDestroy = temp;
+                npCell.onDestroy = cellDestroyed;
             }   
         }
 

@@ -31,7 +31,7 @@ namespace NTrigger
 			yield return new WaitForEndOfFrame();
             diseaseWalls = Object.FindObjectsOfType<WallSegment>().Where(wall => wall.GetComponent<DiseaseWall>() != null);
             diseases = diseaseCount = diseaseWalls.Count();
-            DiseaseWall.dummydeli dothis = () =>
+            DiseaseWall.destroydeli wallDestroyed = () =>
             {
                 Debug.Log("hue");
                 diseaseCount--;
@@ -40,7 +40,7 @@ namespace NTrigger
             Debug.Log(diseaseWalls.Count());
             // DiseaseWall.onDestroy is static, so this replaces the handler for every disease
             // wall, including one set by trigger_win.
-            DiseaseWall.onDestroy = dothis;
+            DiseaseWall.onDestroy = wallDestroyed;
         }
 
         // Update is called once per frame
