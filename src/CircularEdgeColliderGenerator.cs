@@ -23,9 +23,8 @@ public class CircularEdgeColliderGenerator : MonoBehaviour {
 		}
 		for (int i = 0; i < numberOfPoints; i++)
 		{
-			Vector2 pointsOnCircle = getPointOnCircle((float)i / (float)(numberOfPoints - 1));
 			// Stored in reverse order, so the points run clockwise.
-			edgeColliderPoints[numberOfPoints - i - 1] = pointsOnCircle;
+			edgeColliderPoints[numberOfPoints - i - 1] = getPointOnCircle((float)i / (numberOfPoints - 1));
 		}
 
 		edgeCollider2D.points = edgeColliderPoints;
@@ -34,7 +33,6 @@ public class CircularEdgeColliderGenerator : MonoBehaviour {
 	private Vector2 getPointOnCircle(float t)
 	{
 		float rad = 2 * Mathf.PI * t;
-		Vector2 circleVec = new Vector2(scale * Mathf.Cos(rad), scale * Mathf.Sin(rad));
-		return circleVec;
+		return new Vector2(scale * Mathf.Cos(rad), scale * Mathf.Sin(rad));
 	}
 }
